@@ -1,0 +1,45 @@
+using system.ZalsaTix;
+
+namespace system.ZalsaTix.datamodel.enums
+{
+	public enum eNetworks 
+	{
+	EMP_ROD_BEIRA_INT = (int)eProviders.RODOVIARIA_BEIRA_INTERIOR,
+	EMP_RENVOVIO = 2,
+	EMP_OLHAO = 3,
+		
+	EMP_GIRO = 6,
+	EMP_ONDA = 7,
+	EMP_URB_COVILHA = 9,
+			
+	EMP_WELSALOR_INTERIOR = (int)eProviders.WELSALOR_INTERIOR,
+	EMP_CYVITIA = 12,
+	EMP_WELSALOR_DOURO=(int)eProviders.WELSALOR_DOURO,
+			
+	EMP_JALNOLIX_FILHOS = 27,
+	EMP_AVE_MOB = 43,
+	EMP_VALVALOR = 45,
+	EMP_ELDARIA = 55,
+	EMP_JALSAVIA = 56,
+	EMP_SELNOTEC = 59,
+	EMP_LANRONOR = 65,
+	EMP_ROD_ALENTEJO = 66,
+	EMP_RBL = (int)eProviders.RODOVIARIA_BEIRA_LITORAL_SA,
+	EMP_SOLRATOR = (int)eProviders.SOLRATOR_SA,
+	EMP_QUALERA=(int)eProviders.QUALERA_SA,
+	EMP_JG_CALCADA = 74,
+	EMP_MINHO_BUS = 76,
+	EMP_AV_GARSAREX = (int)eProviders.AUTO_VIACAO_GARSAREX_SA,
+	EMP_MOV_CAVADO = 79,
+	EMP_TD_AVI = 80,
+	EMP_AVEIRO_BUS = 82,
+	EMP_CIRA = 91,
+	// following item are added as welcoming French networks and their respectives data-model
+	EMP_FRANCE_ALANSON = 131,
+		
+	EMP_FRANCE_FREJUS = 135,
+	EMP_FRANCE_STMAXIME = 136,
+	EMP_FRANCE_CHALON = 140,
+	EMP_FRANCE_MOUNTAUBAN = 160
+};
+}
