@@ -1664,4 +1664,232 @@ namespace system.ZalsaTix
 			}
 		}
 	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgCard_detected
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgVersion
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgDump_reply
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgRead_reply
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgRestore_reply
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgRestore
+	{
+
+		private msgRestoreCard cardField;
+
+		private string dumpField;
+
+		public msgRestoreCard card
+		{
+			get
+			{
+				return cardField;
+			}
+			set
+			{
+				cardField = value;
+			}
+		}
+
+		public string dump
+		{
+			get
+			{
+				return dumpField;
+			}
+			set
+			{
+				dumpField = value;
+			}
+		}
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgRestoreCard
+	{
+
+		private long chip_lowField;
+
+		private bool chip_lowFieldSpecified;
+
+		private int network_idField;
+
+		private bool network_idFieldSpecified;
+
+		private int providerField;
+
+		private bool providerFieldSpecified;
+
+		private int snField;
+
+		private bool snFieldSpecified;
+
+		[System.Xml.Serialization.XmlAttribute]
+		public long chip_low
+		{
+			get
+			{
+				return chip_lowField;
+			}
+			set
+			{
+				chip_lowField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlIgnore]
+		public bool chip_lowSpecified
+		{
+			get
+			{
+				return chip_lowFieldSpecified;
+			}
+			set
+			{
+				chip_lowFieldSpecified = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public int network_id
+		{
+			get
+			{
+				return network_idField;
+			}
+			set
+			{
+				network_idField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlIgnore]
+		public bool network_idSpecified
+		{
+			get
+			{
+				return network_idFieldSpecified;
+			}
+			set
+			{
+				network_idFieldSpecified = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public int provider
+		{
+			get
+			{
+				return providerField;
+			}
+			set
+			{
+				providerField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlIgnore]
+		public bool providerSpecified
+		{
+			get
+			{
+				return providerFieldSpecified;
+			}
+			set
+			{
+				providerFieldSpecified = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public int sn
+		{
+			get
+			{
+				return snField;
+			}
+			set
+			{
+				snField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlIgnore]
+		public bool snSpecified
+		{
+			get
+			{
+				return snFieldSpecified;
+			}
+			set
+			{
+				snFieldSpecified = value;
+			}
+		}
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgTask_completeCardHolder_personal
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgVirtual_reloadCard
+	{
+	}
+	[System.Serializable]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Xml.Serialization.XmlType(AnonymousType = true)]
+	public class msgVirtual_reloadProducts
+	{
+	}
 }
