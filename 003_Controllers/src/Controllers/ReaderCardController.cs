@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using system.ZalsaTix;
 using WorkerBusWayService.DataControllers;
-using WorkerBusWayService.dpWS;
 using WorkerBusWayService.Dtos;
 using WorkerBusWayService.Dtos.ReaderDto;
 using WorkerBusWayService.LoadFunctions;

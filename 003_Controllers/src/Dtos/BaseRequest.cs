@@ -1,0 +1,7 @@
+namespace WorkerBusWayService.Dtos
+{
+    public class BaseRequest
+    {
+        public int CompanyId { get; set; }
+    }
+}
