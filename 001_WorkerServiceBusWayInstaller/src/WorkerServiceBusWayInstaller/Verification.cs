@@ -328,7 +328,7 @@ public static class VerificationFunction
                 process.WaitForExit();
 
                 // Verifica se o driver LoGO está na saída do comando
-                if (output.Contains("logo.inf", StringComparison.OrdinalIgnoreCase) || output.Contains("ASK", StringComparison.OrdinalIgnoreCase))
+                if (output.IndexOf("logo.inf", StringComparison.OrdinalIgnoreCase) >= 0 || output.IndexOf("ASK", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
 
                     if(updateStatus != null){
@@ -361,7 +361,7 @@ public static class VerificationFunction
                     process.WaitForExit();
 
                     // Verifica se o driver LoGO está na saída do comando
-                    if (output.Contains("ASK", StringComparison.OrdinalIgnoreCase))
+                    if (output.IndexOf("ASK", StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         if(updateStatus != null){
                             updateStatus("Serviço do driver encontrado.");
