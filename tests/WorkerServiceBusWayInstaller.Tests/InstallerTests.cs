@@ -53,18 +53,19 @@ public class InstallerTests : IDisposable
     private static void PutInstaller(string installerPath, string script)
     {
         File.WriteAllText(Path.Combine(BaseDir, installerPath), "");
-        string run = Path.Combine(BaseDir, installerPath.Replace('\\', '/'));
-        Directory.CreateDirectory(Path.GetDirectoryName(run));
-        File.WriteAllText(run, "#!/bin/sh\n" + script + "\n");
-        System.Diagnostics.Process.Start("chmod", $"+x \"{run}\"").WaitForExit();
+        PutScript(Path.Combine(BaseDir, installerPath.Replace('\\', '/')), script);
+    }
+
+    private static void PutScript(string path, string script)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, "#!/bin/sh\n" + script + "\n");
+        System.Diagnostics.Process.Start("chmod", $"+x \"{path}\"").WaitForExit();
     }
 
     private void PutService()
     {
-        string dir = Path.Combine(work, @"Beldafen\BeldafenBusWay\WorkerServiceBusWay");
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "WorkerBusWayService.exe"), "#!/bin/sh\nexec sleep 60\n");
-        System.Diagnostics.Process.Start("chmod", $"+x \"{dir}/WorkerBusWayService.exe\"").WaitForExit();
+        PutScript(Path.Combine(work, @"Beldafen\BeldafenBusWay\WorkerServiceBusWay", "WorkerBusWayService.exe"), "exec sleep 60");
     }
 
     private void PutPrerequisites()
