@@ -1,10 +1,10 @@
 /*
  * Stand-in for the native AMI card-reader library (AmiAPI) and the device behind it.
  * The real library, its reader and its card can't be had here. This one answers the
- * calls that the wrapper imports and the program's jobs make, computing each answer
- * from its input. The card on the reader is a text file named by the environment
- * variable AMI_CARD, with lines chip_low=, network_id=, provider=, sn= and dump=;
- * no file means no card. Build: gcc -shared -fPIC -o libAmiAPI.so AmiAPI.c
+ * calls that the wrapper imports, computing each answer from its input. The card
+ * on the reader is a text file named by the environment variable AMI_CARD, with
+ * lines chip_low=, network_id=, provider=, sn= and dump=; no file means no card.
+ * Build: gcc -shared -fPIC -o libAmiAPI.so AmiAPI.c
  */
 #include <stdarg.h>
 #include <stdint.h>
@@ -15,13 +15,15 @@
 #define CARD_NOT_DETECTED -3997
 #define WRONG_CARD -3996
 #define DUMP_SIZE 16384
+#define VERSION "AmiAPI stand-in 1.0"
 
 typedef void (*notify_callback)(int in_result, const char *msg_input);
 typedef void (*log_callback)(const char *fmt, void *args);
 
 struct card { long long chip_low; int network_id, provider, sn; char dump[DUMP_SIZE]; };
 
-enum task { TASK_NONE, TASK_DUMP, TASK_RESTORE };
+enum task { TASK_NONE, TASK_DUMP, TASK_RESTORE, TASK_READ };
+static const char *task_names[] = { "no", "dump", "restore", "read" };
 
 static notify_callback notify;
 static log_callback logger;
@@ -126,10 +128,16 @@ static int devices_reply(const char *call, const char *module, const char *addre
         return -1;
     }
     snprintf(result, sizeof result,
-             "<msg><devices><device type=\"%s\" result=\"0\" version=\"AmiAPI stand-in 1.0\">%s</device></devices></msg>",
+             "<msg><devices><device type=\"%s\" result=\"0\" version=\"" VERSION "\">%s</device></devices></msg>",
              module, address ? address : "");
     amilog("%s: module %s on %s", call, module, address ? address : "");
     return 0;
+}
+
+const char *GetVersion(void)
+{
+    amilog("GetVersion: %s", VERSION);
+    return VERSION;
 }
 
 void SetNotifyCallback(notify_callback callback) { notify = callback; }
@@ -139,6 +147,11 @@ void SetLogCallback(log_callback callback) { logger = callback; }
 int ReaderInit(const char *module, const char *address, char **out)
 {
     return devices_reply("ReaderInit", module, address, out);
+}
+
+int ReaderClose(const char *module, char **out)
+{
+    return devices_reply("ReaderClose", module, NULL, out);
 }
 
 int SAMInit(const char *module, const char *address, char **out)
@@ -183,10 +196,51 @@ int CardDump(unsigned provider, char **out)
     return 0;
 }
 
+int CardRead(char **out)
+{
+    pending = TASK_READ;
+    snprintf(result, sizeof result, "<msg><read_reply result=\"0\" /></msg>");
+    *out = result;
+    amilog("CardRead: read task");
+    return 0;
+}
+
+int CardDecodeDump(unsigned chip_low, unsigned provider, const char *dump, char **out)
+{
+    snprintf(result, sizeof result,
+             "<msg><task_complete type=\"dump\" result=\"0\"><card chip_low=\"%u\" provider=\"%u\" /><dump>%s</dump></task_complete></msg>",
+             chip_low, provider, dump ? dump : "");
+    *out = result;
+    amilog("CardDecodeDump: chip %u provider %u", chip_low, provider);
+    return 0;
+}
+
+int VirtualReload(const char *xml, char **out)
+{
+    char dump[DUMP_SIZE] = "";
+    *out = result;
+    result[0] = 0;
+    if (!xml || !strstr(xml, "<virtual_reload")) {
+        amilog("VirtualReload: no virtual_reload");
+        return -1;
+    }
+    xml_value(xml, "dump", 0, dump, sizeof dump);
+    snprintf(result, sizeof result,
+             "<msg><task_complete type=\"virtual_reload\" result=\"0\"><dump>%s</dump></task_complete></msg>", dump);
+    amilog("VirtualReload: provider %d", (int)xml_number(xml, "provider", 1));
+    return 0;
+}
+
+void Cancel(void)
+{
+    amilog("Cancel: %s task dropped", task_names[pending]);
+    pending = TASK_NONE;
+}
+
 int Exectute(void)
 {
     struct card c;
-    const char *type = pending == TASK_DUMP ? "dump" : "restore";
+    const char *type = task_names[pending];
     int code = 0;
     if (pending == TASK_NONE) {
         amilog("Exectute: no task");
@@ -203,7 +257,11 @@ int Exectute(void)
         if (!card_save(&c))
             code = -1;
     }
-    if (code == 0 && pending == TASK_DUMP)
+    if (code == 0 && pending == TASK_READ)
+        snprintf(notice, sizeof notice,
+                 "<msg><task_complete type=\"read\" result=\"0\"><card chip_low=\"%lld\" network_id=\"%d\" provider=\"%d\" sn=\"%d\" /></task_complete></msg>",
+                 c.chip_low, c.network_id, c.provider, c.sn);
+    else if (code == 0 && pending == TASK_DUMP)
         snprintf(notice, sizeof notice,
                  "<msg><task_complete type=\"dump\" result=\"0\"><card chip_low=\"%lld\" network_id=\"%d\" provider=\"%d\" sn=\"%d\" /><dump>%s</dump></task_complete></msg>",
                  c.chip_low, c.network_id, c.provider, c.sn, c.dump);

@@ -47,4 +47,25 @@ public class wrapperAmiAPITests
         Assert.Equal(-3997, amiAPI.API_Exectute());
         Assert.Equal("<msg><task_complete type=\"dump\" result=\"-3997\" /></msg>", notifyMsg);
     }
+
+    [Fact]
+    public void CardRead_NotifiesTheCardAndCancelDropsTheTask()
+    {
+        string result = null;
+        File.WriteAllText(cardFile, "chip_low=3141592653\nnetwork_id=91\nprovider=5\nsn=27\ndump=00FF10\n");
+        try
+        {
+            Assert.Equal(0, amiAPI.API_CardRead(ref result));
+            Assert.Equal(0, amiAPI.API_Exectute());
+            Assert.Equal("<msg><task_complete type=\"read\" result=\"0\"><card chip_low=\"3141592653\" network_id=\"91\" provider=\"5\" sn=\"27\" /></task_complete></msg>", notifyMsg);
+
+            amiAPI.API_CardRead(ref result);
+            amiAPI.API_Cancel();
+            Assert.Equal(-1, amiAPI.API_Exectute());
+        }
+        finally
+        {
+            File.Delete(cardFile);
+        }
+    }
 }
