@@ -113,11 +113,13 @@ public class ReaderCardControllerTests : IDisposable
     }
 
     [Fact]
-    public async Task CardWrite_ToAnotherChip_AnswersNegativeResultAndKeepsTheCard()
+    public async Task CardWrite_ToAnotherChip_FailsWithNegativeResultAndKeepsTheCard()
     {
         CardWriteResponse write = await Post<CardWriteResponse>("/CardWrite",
             new { CompanyId = 91, Chip = 1, Network = 91, Provider = 91, Dump = "ABCDEF" });
 
+        Assert.False(write.Success);
+        Assert.Equal("Write card NOT successfully", write.ErrorMessage);
         Assert.Equal("-3996", write.ResultId);
         Assert.Contains("dump=00FF10", File.ReadAllText(cardFile));
     }

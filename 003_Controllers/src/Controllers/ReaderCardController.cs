@@ -116,6 +116,16 @@ namespace WorkerBusWayService.Controllers
                 }
 
                 res = amiAPI.API_SetCommand(m_sCmdSrc, ref m_sCmdRpl);
+
+                if (res < 0)
+                {
+                    return new SetCommandResponse
+                    {
+                        Success = false,
+                        ErrorMessage = "SetCommand error: " + res
+                    };
+                }
+
                 xmlMsgRes = XmlTools.ConvertToXmlAPI(m_sCmdRpl);
 
                 return new SetCommandResponse
@@ -172,7 +182,7 @@ namespace WorkerBusWayService.Controllers
             if (!_cardService.StateOfReader)
             {
                 _cardService.AmiAPI.API_ReaderInit(readerLib, readerPort, ref readerStatus);
-                _cardService.StateOfReader = true;
+                _cardService.StateOfReader = readerStatus != "";
             }
 
             Console.WriteLine(readerStatus);
@@ -336,6 +346,16 @@ namespace WorkerBusWayService.Controllers
                 string resultCmdCleanSrc = XmlTools.CleanXmlAmiAPI(xmlMsg);
                 int restoreCmdResult = amiAPI.API_SetCommand(resultCmdCleanSrc, ref restoreResult);
 
+                if (restoreCmdResult < 0)
+                {
+                    return new CardWriteResponse
+                    {
+                        Success = false,
+                        ErrorMessage = "Is not possible to Write Card",
+                        ResultId = restoreCmdResult.ToString()
+                    };
+                }
+
                 try
                 {
                     amiAPI.API_Exectute();
@@ -348,6 +368,16 @@ namespace WorkerBusWayService.Controllers
                     {
                         Success = false,
                         ErrorMessage = msgCardMsg + " " + ex?.ToString()
+                    };
+                }
+
+                if (m_DetailsResultID.StartsWith("-"))
+                {
+                    return new CardWriteResponse
+                    {
+                        Success = false,
+                        ErrorMessage = m_DetailsResultDsc,
+                        ResultId = m_DetailsResultID
                     };
                 }
 
