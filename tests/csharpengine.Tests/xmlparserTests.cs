@@ -5,7 +5,7 @@ using Xunit;
 public class xmlparserTests
 {
     [Fact]
-    public void ParseXmlMsg_FillsTaskCompleteAndKeepsMsgOnBadXml()
+    public void ParseXmlMsg_FillsTaskCompleteAndNullsMsgOnBadXml()
     {
         msg xmlMsg = new msg();
         xmlparser.parseXmlMsg("<msg><task_complete type=\"dump\" result=\"-3996\"><card chip_low=\"4000000001\" network_id=\"91\" /><dump>AB</dump></task_complete></msg>", ref xmlMsg);
@@ -16,8 +16,7 @@ public class xmlparserTests
         Assert.Equal(91, xmlMsg.task_complete.card.network_id);
         Assert.Equal("AB", xmlMsg.task_complete.dump);
 
-        msg before = xmlMsg;
         xmlparser.parseXmlMsg("<msg><task_complete", ref xmlMsg);
-        Assert.Same(before, xmlMsg);
+        Assert.Null(xmlMsg);
     }
 }

@@ -19,6 +19,7 @@ namespace system.ZalsaTix.controllers
 			}
 			catch (Exception) 
 			{
+				xmlMsg = null;
 			}
 		}
     }
