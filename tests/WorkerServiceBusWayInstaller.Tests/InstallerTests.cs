@@ -105,6 +105,18 @@ public class InstallerTests : IDisposable
     }
 
     [Fact]
+    public void KB3063858Check_AcceptsAnUpdateInstalledAfterIt()
+    {
+        string qfe = Path.Combine(state, "qfe.txt");
+        File.WriteAllText(qfe, "http://support.microsoft.com/?kbid=2999226  PC  Update  KB2999226  NT AUTHORITY\\SYSTEM  3/1/2015\n");
+        bool before = VerificationFunction.IsKB3063858OrHigherInstalled();
+        File.AppendAllText(qfe, "http://support.microsoft.com/?kbid=5005565  PC  Security Update  KB5005565  NT AUTHORITY\\SYSTEM  9/14/2021\n");
+
+        Assert.False(before);
+        Assert.True(VerificationFunction.IsKB3063858OrHigherInstalled());
+    }
+
+    [Fact]
     public void Installer_RunsWithItsArguments_OrReportsItMissing()
     {
         string argsFile = Path.Combine(state, "vc-args");

@@ -467,7 +467,7 @@ public static class VerificationFunction
                     var lines = output.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (var line in lines)
                     {
-                        if (line.Contains("KB") && line.Contains("Installed On"))
+                        if (line.Contains("KB"))
                         {
                             var parts = line.Split(new[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                             if (DateTime.TryParse(parts.LastOrDefault(), out DateTime installedDate))
