@@ -136,12 +136,10 @@ namespace WorkerBusWayService.Controllers
             }
             catch (Exception ex)
             {
-                string salesResultDsc = SalesResultDsc;
-
                 return new SetCommandResponse
                 {
                     Success = false,
-                    ErrorMessage = salesResultDsc
+                    ErrorMessage = SalesResultDsc
                 };
             }
 
@@ -253,12 +251,10 @@ namespace WorkerBusWayService.Controllers
 
                 if (DumpChip == "" || DumpNetwork == "" || DumpProvider == "" || DumpInfo == null)
                 {
-                    string salesResultDsc = SalesResultDsc;
-
                     return new CardReadResponse
                     {
                         Success = false,
-                        ErrorMessage = salesResultDsc
+                        ErrorMessage = SalesResultDsc
                     };
                 }
 
@@ -277,12 +273,10 @@ namespace WorkerBusWayService.Controllers
             }
             catch (Exception ex)
             {
-                string salesResultDsc = SalesResultDsc;
-
                 return new CardReadResponse
                 {
                     Success = false,
-                    ErrorMessage = salesResultDsc
+                    ErrorMessage = SalesResultDsc
                 };
             }
         }
@@ -362,12 +356,10 @@ namespace WorkerBusWayService.Controllers
                 }
                 catch (ExecutionEngineException ex)
                 {
-                    string msgCardMsg = "Is not possible to Write Card";
-
                     return new CardWriteResponse
                     {
                         Success = false,
-                        ErrorMessage = msgCardMsg + " " + ex?.ToString()
+                        ErrorMessage = "Is not possible to Write Card " + ex?.ToString()
                     };
                 }
 
@@ -381,23 +373,19 @@ namespace WorkerBusWayService.Controllers
                     };
                 }
 
-                var successResponse = new CardWriteResponse
+                return new CardWriteResponse
                 {
                     Success = true,
                     Dump = restoreResult,
                     ResultId = m_DetailsResultID
                 };
-
-                return successResponse;
             }
             catch (Exception ex)
             {
-                string msgCardMsg = "Is not possible to Write Card";
-
                 return new CardWriteResponse
                 {
                     Success = false,
-                    ErrorMessage = msgCardMsg + " " + ex?.ToString()
+                    ErrorMessage = "Is not possible to Write Card " + ex?.ToString()
                 };
             }
         }
@@ -478,7 +466,6 @@ namespace WorkerBusWayService.Controllers
         {
             string str = null;
             int MAX_FMTSIZE = 100;
-            IntPtr temp_ptr = IntPtr.Zero;
             IntPtr[] ptr = new IntPtr[MAX_FMTSIZE];
 
             Marshal.Copy(argsAddress, ptr, 0, MAX_FMTSIZE);
