@@ -6,6 +6,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using system.ZalsaTix;
+using system.ZalsaTix.datamodel.enums;
 using WorkerBusWayService.DataControllers;
 using WorkerBusWayService.Dtos;
 using WorkerBusWayService.Dtos.ReaderDto;
@@ -30,7 +31,7 @@ namespace WorkerBusWayService.Controllers
         private int shiftStarted = 0;
 
         //Variables of msgs
-        private static string richTextBoxLog = "";
+        private static string readerLog = "";
 
         private static string m_DumpChip = "";
         private static string m_DumpSN = "";
@@ -201,7 +202,7 @@ namespace WorkerBusWayService.Controllers
                     if (xmlMsg.devices.Length != 0)
                         foreach (msgDevice dev in xmlMsg.devices)
                         {
-                            richTextBoxLog = richTextBoxLog + "\"TYPE\": " + dev.type + " - \"RESULT\": " + dev.result + " - \"VERSION\": " + dev.version;
+                            readerLog = readerLog + "\"TYPE\": " + dev.type + " - \"RESULT\": " + dev.result + " - \"VERSION\": " + dev.version;
 
                             SalesResultID = dev.result.ToString();
                             SalesResultDsc = dev.version.ToString();
@@ -415,10 +416,10 @@ namespace WorkerBusWayService.Controllers
                     {
                         if (xmlMsg.task_complete.result >= 0)
                         {
-                            richTextBoxLog = richTextBoxLog + "Chip Number: " + xmlMsg.task_complete.card.chip_low.ToString() + "\n";
-                            richTextBoxLog = richTextBoxLog + "Network: " + xmlMsg.task_complete.card.network_id.ToString() + "\n";
-                            richTextBoxLog = richTextBoxLog + "Provider: " + xmlMsg.task_complete.card.provider.ToString() + "\n";
-                            richTextBoxLog = richTextBoxLog + "Dump: " + xmlMsg.task_complete.dump.ToString() + "\n";
+                            readerLog = readerLog + "Chip Number: " + xmlMsg.task_complete.card.chip_low.ToString() + "\n";
+                            readerLog = readerLog + "Network: " + xmlMsg.task_complete.card.network_id.ToString() + "\n";
+                            readerLog = readerLog + "Provider: " + xmlMsg.task_complete.card.provider.ToString() + "\n";
+                            readerLog = readerLog + "Dump: " + xmlMsg.task_complete.dump.ToString() + "\n";
 
                             m_DumpChip = xmlMsg.task_complete.card.chip_low.ToString();
                             m_DumpSN = xmlMsg.task_complete.card.sn.ToString();
@@ -501,7 +502,7 @@ namespace WorkerBusWayService.Controllers
 
             uint companyId = Convert.ToUInt32(request.CompanyId);
 
-            if (companyId == 91)
+            if (companyId == (uint)eNetworks.EMP_CIRA)
             {
                 amiAPI.API_SAMInit("AMICBKSAM", "CIRA", ref sSamResult);
                 return sSamResult;
