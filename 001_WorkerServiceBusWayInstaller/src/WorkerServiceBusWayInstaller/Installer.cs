@@ -284,9 +284,9 @@ namespace WorkerServiceBusWayInstaller
                 {
                     updateStatus("A instalar o Serviço da BusWay.");
                 }
-                string programFilesFolderX86 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"Beldafen\BeldafenBusWay\WorkerServiceBusWay");
+                string workerServiceFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"Beldafen\BeldafenBusWay\WorkerServiceBusWay");
                 string serviceName = "Beldafen BusWay";
-                string normalizedDestinationPathWorkerService = Path.Combine(programFilesFolderX86, "WorkerBusWayService.exe");
+                string workerServicePath = Path.Combine(workerServiceFolder, "WorkerBusWayService.exe");
 
                 string command = "";
                 string result = "";
@@ -313,7 +313,7 @@ namespace WorkerServiceBusWayInstaller
                     }
                     attempts++;
 
-                    Console.WriteLine($"Tentativa {attempts} de {5}: Tentando parar o serviço {serviceName}...");
+                    Console.WriteLine($"Tentativa {attempts} de 5: Tentando parar o serviço {serviceName}...");
                     command = $"sc stop \"{serviceName}\"";
 
 
@@ -333,9 +333,9 @@ namespace WorkerServiceBusWayInstaller
 
                     if (updateStatus != null)
                     {
-                        updateStatus($"Não foi possível parar o serviço {serviceName} após {5} tentativas.");
+                        updateStatus($"Não foi possível parar o serviço {serviceName} após 5 tentativas.");
                     }
-                    throw new Exception($"Não foi possível parar o serviço {serviceName} após {5} tentativas.");
+                    throw new Exception($"Não foi possível parar o serviço {serviceName} após 5 tentativas.");
                 }
 
                 if (result.Contains("SUCCESS") || result.Contains("STOPPED"))
@@ -356,13 +356,13 @@ namespace WorkerServiceBusWayInstaller
 
 
 
-                if (!File.Exists(normalizedDestinationPathWorkerService))
+                if (!File.Exists(workerServicePath))
                 {
                     if (updateStatus != null)
                     {
-                        updateStatus($"Executável do serviço {normalizedDestinationPathWorkerService} não encontrado.");
+                        updateStatus($"Executável do serviço {workerServicePath} não encontrado.");
                     }
-                    throw new FileNotFoundException($"Executável do serviço {normalizedDestinationPathWorkerService} não encontrado.");
+                    throw new FileNotFoundException($"Executável do serviço {workerServicePath} não encontrado.");
                 }
 
 
@@ -378,7 +378,7 @@ namespace WorkerServiceBusWayInstaller
 
 
                     command =
-                        $"sc create \"{serviceName}\" binPath= \"{normalizedDestinationPathWorkerService}\" DisplayName= \"{serviceName}\" start= auto";
+                        $"sc create \"{serviceName}\" binPath= \"{workerServicePath}\" DisplayName= \"{serviceName}\" start= auto";
 
 
 

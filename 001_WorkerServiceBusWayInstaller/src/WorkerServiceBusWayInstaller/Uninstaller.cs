@@ -13,8 +13,6 @@ namespace WorkerServiceBusWayInstaller
                     updateStatus("A desinstalar o Serviço Busway.");
                 }
 
-                string programFilesFolderX86 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"Beldafen\BeldafenBusWay\WorkerServiceBusWay");
-                string normalizedDestinationPathWorkerService = Path.Combine(programFilesFolderX86, "WorkerBusWayService.exe");
                 string serviceName = "Beldafen BusWay";
 
                 string command = "";
@@ -38,7 +36,7 @@ namespace WorkerServiceBusWayInstaller
                     }
                     attempts++;
 
-                    Console.WriteLine($"Tentativa {attempts} de {5}: Tentando parar o serviço {serviceName}...");
+                    Console.WriteLine($"Tentativa {attempts} de 5: Tentando parar o serviço {serviceName}...");
                     command = $"sc stop \"{serviceName}\"";
 
 
@@ -58,9 +56,9 @@ namespace WorkerServiceBusWayInstaller
 
                     if (updateStatus != null)
                     {
-                        updateStatus($"Não foi possível parar o serviço {serviceName} após {5} tentativas.");
+                        updateStatus($"Não foi possível parar o serviço {serviceName} após 5 tentativas.");
                     }
-                    throw new Exception($"Não foi possível parar o serviço {serviceName} após {5} tentativas.");
+                    throw new Exception($"Não foi possível parar o serviço {serviceName} após 5 tentativas.");
                 }
 
                 if (result.Contains("SUCCESS") || result.Contains("STOPPED"))

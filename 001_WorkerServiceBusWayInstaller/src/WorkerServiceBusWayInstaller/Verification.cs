@@ -141,12 +141,12 @@ public static class VerificationFunction
 
         try
         {
-            string programDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            string aspnetcorePath = Path.Combine(programDataPath, "dotnet", "shared", "Microsoft.AspNetCore.App");
+            string programFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            string runtimePath = Path.Combine(programFilesPath, "dotnet", "shared", "Microsoft.AspNetCore.App");
 
-            if (Directory.Exists(aspnetcorePath))
+            if (Directory.Exists(runtimePath))
             {
-                return Directory.GetDirectories(aspnetcorePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
+                return Directory.GetDirectories(runtimePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
             }
 
             return false;
@@ -210,12 +210,12 @@ public static class VerificationFunction
 
         try
         {
-            string programDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            string aspnetcorePath = Path.Combine(programDataPath, "dotnet", "shared", "Microsoft.WindowsDesktop.App");
+            string programFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            string runtimePath = Path.Combine(programFilesPath, "dotnet", "shared", "Microsoft.WindowsDesktop.App");
 
-            if (Directory.Exists(aspnetcorePath))
+            if (Directory.Exists(runtimePath))
             {
-                return Directory.GetDirectories(aspnetcorePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
+                return Directory.GetDirectories(runtimePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
             }
 
             return false;
@@ -279,15 +279,15 @@ public static class VerificationFunction
 
         try
         {
-            string programDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            string aspnetcorePath = Path.Combine(programDataPath, "dotnet", "shared", "Microsoft.NETCore.App");
+            string programFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            string runtimePath = Path.Combine(programFilesPath, "dotnet", "shared", "Microsoft.NETCore.App");
             if(updateStatus != null){
-                updateStatus((programDataPath));
+                updateStatus(programFilesPath);
             
             }
-            if (Directory.Exists(aspnetcorePath))
+            if (Directory.Exists(runtimePath))
             {
-                return Directory.GetDirectories(aspnetcorePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
+                return Directory.GetDirectories(runtimePath).Any(dir => Path.GetFileName(dir).StartsWith("8"));
             }
 
             return false;
@@ -506,10 +506,10 @@ public static class VerificationFunction
     private static string GetPnPUtilPath()
     {
         string windowsPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
-        string sySNativePath = Path.Combine(windowsPath, "Sysnative", "pnputil.exe");
-        if (File.Exists(sySNativePath))
+        string sysNativePath = Path.Combine(windowsPath, "Sysnative", "pnputil.exe");
+        if (File.Exists(sysNativePath))
         {
-            return sySNativePath;
+            return sysNativePath;
         }
         string system32Path = Path.Combine(windowsPath, "System32", "pnputil.exe");
         if (File.Exists(system32Path))
