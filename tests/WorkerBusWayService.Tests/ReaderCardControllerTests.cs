@@ -99,17 +99,30 @@ public class ReaderCardControllerTests : IDisposable
     }
 
     [Fact]
-    public async Task CardRead_ReportsNoCardAndAnotherNetworksCard()
+    public async Task CardRead_FromManyClientsAtOnce_GivesEachTheCard()
+    {
+        Assert.True(await Post<bool>("/InitReader", new { CompanyId = 91 }));
+        CardReadResponse[] reads = await Task.WhenAll(Enumerable.Range(0, 20)
+            .Select(_ => Post<CardReadResponse>("/CardRead", new { CompanyId = 91 })));
+
+        Assert.All(reads, read => Assert.Equal(3141592653, read.Chip));
+    }
+
+    [Fact]
+    public async Task CardRead_ReportsNoCardAnotherNetworksCardAndAnInvalidCompany()
     {
         File.Delete(cardFile);
         CardReadResponse noCard = await Post<CardReadResponse>("/CardRead", new { CompanyId = 91 });
         PutCard(3141592653, 7, "00FF10");
         CardReadResponse wrongCard = await Post<CardReadResponse>("/CardRead", new { CompanyId = 91 });
+        CardReadResponse invalidCompany = await Post<CardReadResponse>("/CardRead", new { CompanyId = -1 });
 
         Assert.False(noCard.Success);
         Assert.Equal("Card not detected!", noCard.ErrorMessage);
         Assert.False(wrongCard.Success);
         Assert.Equal("DETECT_WRONG_CARD!", wrongCard.ErrorMessage);
+        Assert.False(invalidCompany.Success);
+        Assert.StartsWith("CardRead error: ", invalidCompany.ErrorMessage);
     }
 
     [Fact]

@@ -27,6 +27,8 @@ namespace WorkerBusWayService.Controllers
         private static int m_LastTransactionId = 0;
 
         private static msg xmlMsg = new msg();
+        // The reader and the fields that its notices fill serve one request at a time.
+        private static readonly object cardLock = new object();
         private readonly IConfiguration _configuration;
         private int shiftStarted = 0;
 
@@ -59,6 +61,7 @@ namespace WorkerBusWayService.Controllers
         [HttpPost("SetCommand")]
         public SetCommandResponse SetCommand([FromBody] SetCommandRequest request)
         {
+            lock (cardLock)
             try
             {
                 if (_cardService.StateOfReader == false)
@@ -140,7 +143,7 @@ namespace WorkerBusWayService.Controllers
                 return new SetCommandResponse
                 {
                     Success = false,
-                    ErrorMessage = SalesResultDsc
+                    ErrorMessage = "SetCommand error: " + ex.Message
                 };
             }
 
@@ -217,6 +220,7 @@ namespace WorkerBusWayService.Controllers
         [HttpPost("CardRead")]
         public CardReadResponse CardRead([FromBody] BaseRequest request)
         {
+            lock (cardLock)
             try
             {
                 if (_cardService.StateOfReader == false)
@@ -277,7 +281,7 @@ namespace WorkerBusWayService.Controllers
                 return new CardReadResponse
                 {
                     Success = false,
-                    ErrorMessage = SalesResultDsc
+                    ErrorMessage = "CardRead error: " + ex.Message
                 };
             }
         }
@@ -285,6 +289,7 @@ namespace WorkerBusWayService.Controllers
         [HttpPost("CardWrite")]
         public CardWriteResponse CardWrite([FromBody] CardWriteRequest request)
         {
+            lock (cardLock)
             try
             {
                 string restoreResult;
@@ -393,6 +398,7 @@ namespace WorkerBusWayService.Controllers
 
         public static void CleanVariables()
         {
+            readerLog = string.Empty;
             SalesResultID = string.Empty;
             SalesResultDsc = string.Empty;
             m_DetailsResultID = string.Empty;
