@@ -328,7 +328,7 @@ namespace WorkerServiceBusWayInstaller
 
                 }
 
-                if (result.Contains("RUNNING"))
+                if (result.Contains("STOP_PENDING") || result.Contains("RUNNING"))
                 {
 
                     if (updateStatus != null)
